@@ -19,7 +19,7 @@ public class GuangGaoTexture : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Makes one request with no retry. On error no scene load is started here.
+	/// Makes one request with no retry. On error it goes on to the start scene.
 	/// </summary>
 	IEnumerator CheckUp()
 	{
@@ -31,6 +31,7 @@ public class GuangGaoTexture : MonoBehaviour {
 		if(getData.error != null)
 		{
 			Debug.Log (getData.error);
+			Application.LoadLevel ("StartScene");
 		}
 		else
 		{

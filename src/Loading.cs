@@ -11,7 +11,8 @@ public class Loading : MonoBehaviour {
 	IEnumerator Start () {
 		StartCoroutine(TimeSet());
 		instance = this;
-		yield return new WaitForSeconds(0);
+		yield return new WaitForSeconds(jumpTime);
+		Application.LoadLevel(sceneName);
 	}
 	
 	void Update () {
@@ -19,23 +20,23 @@ public class Loading : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every 0.6 s, reveals the next object and hands it to physics. Times is capped at 6 to stay
-	/// inside the seven slots. With Times starting at 0, slot 0 is never touched.
+	/// Every 0.6 s, reveals the next object, slot 0 first, and hands it to physics. Times is capped
+	/// at 6 to stay inside the seven slots.
 	/// </summary>
 	IEnumerator TimeSet()
 	{
 		while ( true ) {
 			yield return new WaitForSeconds(0.6f);
-			Times++;
-			if(Times>6)
-			{
-				Times=6;
-			}
 			Debug.Log("Time:"+Times);
 			int i = Times;
 			{
 				obj [i].renderer.enabled = true;
 				obj [i].rigidbody2D.isKinematic = false;	
+			}
+			Times++;
+			if(Times>6)
+			{
+				Times=6;
 			}
 		}
 	}
