@@ -54,6 +54,7 @@ public class GameTests
 		return url;
 	}
 
+	// A null answer takes the server away: every request fails, as with no network.
 	static void Reply(string file, string json)
 	{
 		if (json == null)
