@@ -46,12 +46,13 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Input.key = pressed;
 			pressed = KeyCode.None;
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			foreach (MonoBehaviour b in behaviours)
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Run(() => { if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine); });
 				}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in behaviours)
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy)
 					Run(() => Call(b, "Update"));
 			foreach (Coroutine c in routines.ToArray())
@@ -76,11 +77,6 @@ namespace UnityEngine
 		{
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return m == null ? null : m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
-		}
-
-		static List<MonoBehaviour> Behaviours()
-		{
-			return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 		}
 	}
 
