@@ -91,8 +91,10 @@ public class GameUp : MonoBehaviour
 			Application.OpenURL (upgrade_url);
 			Debug.Log ("upgrade_url:" + upgrade_url);
 			upPanel.gameObject.SetActive (false);
+			StartCoroutine (StartScene ());
 		} else if (obj.name == "Sprite_Cancel") {
 			upPanel.gameObject.SetActive (false);
+			StartCoroutine (StartScene ());
 		}
 	}
 	public void OnClick (GameObject obj)

@@ -38,6 +38,7 @@ public class GangGaoLoading : MonoBehaviour {
 					ad_url=(string)jd["ad_url"].ToString ();
 					Debug.Log("ad_url:"+ad_url);
 					StartCoroutine(CheckGuangGao());
+					yield break;
 				}
 			}
 		}

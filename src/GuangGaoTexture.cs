@@ -19,7 +19,8 @@ public class GuangGaoTexture : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Makes one request with no retry. On error it goes on to the start scene.
+	/// Makes one request with no retry. On error, or when no advert is on offer, it goes on to the
+	/// start scene.
 	/// </summary>
 	IEnumerator CheckUp()
 	{
@@ -36,6 +37,11 @@ public class GuangGaoTexture : MonoBehaviour {
 		else
 		{
 			JsonData jd = (JsonData)JsonMapper.ToObject(getData.text);
+			if(jd["result"].ToString() != "1")
+			{
+				Application.LoadLevel ("StartScene");
+				yield break;
+			}
 			ad_url = jd["ad_url"].ToString ();//获取服务器返回的广告地址
 			Debug.Log ("ad_url:"+ad_url);
 			StartCoroutine(CheckGuangGao());

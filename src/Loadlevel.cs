@@ -95,12 +95,14 @@ public class Loadlevel : MonoBehaviour {
 		if(obj.name == "Sprite_About")
 		{
 			mySayPanel.gameObject.SetActive(true);
-			buttonNum = 2;
+			buttonNum = 3;
+			boolAbout = true;
 		}
 		if(obj.name == "Sprite_ok")
 		{
 			mySayPanel.gameObject.SetActive(false);
-			buttonNum = 3;
+			buttonNum = 2;
+			boolAbout = false;
 		}
 	}
 	

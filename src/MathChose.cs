@@ -572,11 +572,12 @@ public class MathChose : MonoBehaviour {
 		{
 			myStar[wrongnum-1].spriteName = "greystar";
 			// A grey fifth star means five mistakes. Digits are parked and the lose sequence
-			// starts.
+			// starts, once.
 			if(myStar[4].spriteName == "greystar")
 			{
 				StartCoroutine("NextNums");
 				StartCoroutine("EndScore");
+				break;
 			}
 		}
 	}

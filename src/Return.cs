@@ -24,7 +24,7 @@ public class Return : MonoBehaviour {
     {
         Debug.Log("yunxing");
         Application.LoadLevel("StartScene");
-        // This flag is set after the scene load call, on the shared MathChose instance.
-        MathChose.instance.isGamePlay = true;
+        // This flag is cleared after the scene load call, on the shared MathChose instance.
+        MathChose.instance.isGamePlay = false;
     }
 }

@@ -186,6 +186,8 @@ public class GameTests
 		Assert.Equal(replies["/tvgame/ad.png"], ((Texture2D)gui.texture).bytes);
 		Run(6.6f);
 		Assert.NotNull(Find("Donghua"));
+		// GangGaoLoading stops asking once it has the advert.
+		Assert.Single(output.ToString().Split('\n'), l => l == "http://ruyougame.example/tvgame/get_ad.php");
 		Run(0.6f);
 		Assert.Null(Find("Donghua"));
 		Assert.Equal(0.5f, gui.color.a);
@@ -203,6 +205,9 @@ public class GameTests
 		Run(6.8f);
 		Assert.Equal("GuangGaoTEST", Engine.scene);
 		Run(0.6f);
+		Assert.Equal("StartScene", Engine.scene);
+		Engine.Load("GuangGao");
+		Run(0.1f);
 		Assert.Equal("StartScene", Engine.scene);
 
 		Reply("get_ad.php", null);
