@@ -73,10 +73,10 @@ public class GameUp : MonoBehaviour
 			} else {
 				Debug.Log (getData.text);
 				LitJson.JsonData jd = LitJson.JsonMapper.ToObject (getData.text);
-				string result = (string)jd ["result"].ToString ();
-				string message = (string)jd ["message"].ToString ();
+				string result = jd ["result"].ToString ();
+				string message = jd ["message"].ToString ();
 				if (result == "1") {
-					upgrade_url = (string)jd ["upgrade_url"].ToString ();
+					upgrade_url = jd ["upgrade_url"].ToString ();
 					upPanel.gameObject.SetActive (true);
 					boolGameUp = true;
 					boolDisplay = false;

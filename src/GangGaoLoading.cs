@@ -32,10 +32,10 @@ public class GangGaoLoading : MonoBehaviour {
 			else
 			{
 				LitJson.JsonData jd=LitJson.JsonMapper.ToObject(getData.text);
-				string result=(string)jd["result"].ToString ();
+				string result=jd["result"].ToString ();
 				if(result=="1")
 				{
-					ad_url=(string)jd["ad_url"].ToString ();
+					ad_url=jd["ad_url"].ToString ();
 					Debug.Log("ad_url:"+ad_url);
 					StartCoroutine(CheckGuangGao());
 					yield break;

@@ -28,11 +28,11 @@ public class GuangGao : MonoBehaviour {
 		{
 			Debug.Log(getData.text);
 			LitJson.JsonData jd=LitJson.JsonMapper.ToObject(getData.text);
-			string result=(string)jd["result"].ToString ();
-			string message=(string)jd["message"].ToString ();
+			string result=jd["result"].ToString ();
+			string message=jd["message"].ToString ();
 			if(result=="1")
 			{
-				ad_url=(string)jd["ad_url"].ToString ();
+				ad_url=jd["ad_url"].ToString ();
 				Debug.Log("ad_url:"+ad_url);
 				Loading.instance.sceneName="GuangGao";
 			}

@@ -46,7 +46,7 @@ public class GuangGaoTEST : MonoBehaviour {
 			{
 				Debug.Log (getData.text );
 				// A reply must be JSON with "result" and "message" fields.
-				JsonData jd = (JsonData)JsonMapper.ToObject(getData.text);
+				JsonData jd = JsonMapper.ToObject(getData.text);
 				string result = jd["result"].ToString();
 				string message = jd["message"].ToString();
 				if(result == "1")

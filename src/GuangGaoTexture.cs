@@ -36,7 +36,7 @@ public class GuangGaoTexture : MonoBehaviour {
 		}
 		else
 		{
-			JsonData jd = (JsonData)JsonMapper.ToObject(getData.text);
+			JsonData jd = JsonMapper.ToObject(getData.text);
 			if(jd["result"].ToString() != "1")
 			{
 				Application.LoadLevel ("StartScene");
