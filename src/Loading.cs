@@ -28,11 +28,8 @@ public class Loading : MonoBehaviour {
 		while ( true ) {
 			yield return new WaitForSeconds(0.6f);
 			Debug.Log("Time:"+Times);
-			int i = Times;
-			{
-				obj [i].renderer.enabled = true;
-				obj [i].rigidbody2D.isKinematic = false;	
-			}
+			obj [Times].renderer.enabled = true;
+			obj [Times].rigidbody2D.isKinematic = false;	
 			Times++;
 			if(Times>6)
 			{

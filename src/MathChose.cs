@@ -9,8 +9,6 @@ using System.Collections;
 public class MathChose : MonoBehaviour {
 	
 	public static MathChose instance;
-	private int a;
-	private int b;
 	public bool boolNext;
 	private int wrongnum = 0;
 	private int lastwrongnum;
@@ -322,11 +320,9 @@ public class MathChose : MonoBehaviour {
 		{
 			myxiabiao[i] = (int)arrayList[i];
 			myxiabiao1[i] = (int)arrayList1[i];
-			a = myxiabiao[i];
-			b = myxiabiao1[i];
 			// The comparison uses the index, so element i of each digit array has to show digit i.
-			GameObject obj = myNums[a];
-			GameObject obj1 = myNums1[b];
+			GameObject obj = myNums[myxiabiao[i]];
+			GameObject obj1 = myNums1[myxiabiao1[i]];
 			for(i = 0;i<2;i++)
 			{
 				myDirction[0] = obj;
