@@ -15,18 +15,18 @@ public class MathChose : MonoBehaviour {
 	public GameObject[] myNums = new GameObject[10];
 	public GameObject[] myNums1 = new GameObject[10];
 	public Transform[] myPositions = new Transform[2];
-	private GameObject[] myDirction = new GameObject[2];
+	private GameObject[] myShownNums = new GameObject[2];
 	private int[] myxiabiao = new int[10];
 	private int[] myxiabiao1 = new int[10];
 	public GameObject[] mySprite = new GameObject[2];
 	public GameObject[] mySymbol = new GameObject[3];
 	private bool boolOnclick = true;
 	/// <summary>
-	/// Index holds one flag per wrong pairing of answer and actual relation. Repeating the same
-	/// wrong answer in a round therefore costs only one star. wrongnum is these flags plus
+	/// wrongFlags holds one flag per wrong pairing of answer and actual relation. Repeating the
+	/// same wrong answer in a round therefore costs only one star. wrongnum is these flags plus
 	/// lastwrongnum, the mistakes carried from earlier rounds.
 	/// </summary>
-	private int[] Index = new int[6];
+	private int[] wrongFlags = new int[6];
 	public UISprite[] myStar = new UISprite[5];
 	public bool isGamePlay = true;
 	public GameObject myEndobj;
@@ -68,7 +68,7 @@ public class MathChose : MonoBehaviour {
 					lastwrongnum = 0;
 					for(int i =0;i<6;i++)
 					{
-						Index[i]=0;
+						wrongFlags[i]=0;
 					}
 				}
 				if(isGamePlay)
@@ -76,7 +76,7 @@ public class MathChose : MonoBehaviour {
 					// Answers count only once both digits have reached their slots, so nothing is
 					// judged while they slide in. Unity's Vector3 == compares within a small
 					// tolerance.
-					if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+					if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 					{
 						OnClickNums(mySymbol[0]);
 						if(myxiabiao[0]>myxiabiao1[0])
@@ -114,11 +114,11 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[0] = 1;
+							wrongFlags[0] = 1;
 							// For example, with two earlier mistakes, answering "larger" then
-							// "equal" on a smaller left digit sets Index[0] and Index[5], giving
-							// 2+1+1=4.
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							// "equal" on a smaller left digit sets wrongFlags[0] and wrongFlags[5],
+							// giving 2+1+1=4.
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 						else if(myxiabiao[0]==myxiabiao1[0])
@@ -129,8 +129,8 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[1] = 1;
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							wrongFlags[1] = 1;
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 					}
@@ -145,12 +145,12 @@ public class MathChose : MonoBehaviour {
 					lastwrongnum = 0;
 					for(int i =0;i<6;i++)
 					{
-						Index[i]=0;
+						wrongFlags[i]=0;
 					}
 				}
 				if(isGamePlay)
 				{
-					if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+					if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 					{
 						OnClickNums(mySymbol[2]);
 						if(myxiabiao[0]<myxiabiao1[0])
@@ -184,8 +184,8 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[2] = 1;
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							wrongFlags[2] = 1;
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 						else if(myxiabiao[0]==myxiabiao1[0])
@@ -196,8 +196,8 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[3] = 1;
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							wrongFlags[3] = 1;
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 					}
@@ -212,12 +212,12 @@ public class MathChose : MonoBehaviour {
 					lastwrongnum = 0;
 					for(int i =0;i<6;i++)
 					{
-						Index[i]=0;
+						wrongFlags[i]=0;
 					}
 				}
 				if(isGamePlay)
 				{
-					if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+					if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 					{
 						OnClickNums(mySymbol[1]);
 						if(myxiabiao[0]==myxiabiao1[0])
@@ -251,8 +251,8 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[4] = 1;
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							wrongFlags[4] = 1;
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 						else if(myxiabiao[0]<myxiabiao1[0])
@@ -263,8 +263,8 @@ public class MathChose : MonoBehaviour {
 								mySprite[1].SetActive(true);
 								mySprite[0].SetActive(false);
 							}
-							Index[5] = 1;
-							wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+							wrongFlags[5] = 1;
+							wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 							StarLife();
 						}
 					}
@@ -290,15 +290,15 @@ public class MathChose : MonoBehaviour {
 	public System.Collections.ArrayList GetRandomNum()
 	{
 		System.Collections.ArrayList arrayList = new System.Collections.ArrayList();
-		System.Collections.ArrayList guid = new System.Collections.ArrayList();
+		System.Collections.ArrayList digits = new System.Collections.ArrayList();
 		for(int t = 0; t < 10; t++)
 		{
-			guid.Add(t);	
+			digits.Add(t);	
 		}
 		for(int j = 0; j < 1; j++)
 		{		
-			int indx = UnityEngine.Random.Range(0, guid.Count);
-			arrayList.Add((int)guid[indx]);
+			int index = UnityEngine.Random.Range(0, digits.Count);
+			arrayList.Add((int)digits[index]);
 		}
 		
 		return arrayList;
@@ -310,7 +310,7 @@ public class MathChose : MonoBehaviour {
 		lastwrongnum = wrongnum;
 		for(int i =0;i<6;i++)
 		{
-			Index[i]=0;
+			wrongFlags[i]=0;
 		}
 		
 		System.Collections.ArrayList arrayList = GetRandomNum();
@@ -325,13 +325,13 @@ public class MathChose : MonoBehaviour {
 			GameObject obj1 = myNums1[myxiabiao1[i]];
 			for(i = 0;i<2;i++)
 			{
-				myDirction[0] = obj;
-				myDirction[1] = obj1;
+				myShownNums[0] = obj;
+				myShownNums[1] = obj1;
 			}
 			// Both digits slide over 2 s from x=3000 to their slots.
-			TweenPosition myTween = TweenPosition.Begin (myDirction [0], 2.0f, myPositions [0].localPosition);
+			TweenPosition myTween = TweenPosition.Begin (myShownNums [0], 2.0f, myPositions [0].localPosition);
 			myTween.from = new Vector3 (3000f, 0f, 0f);
-			TweenPosition myTween1 = TweenPosition.Begin (myDirction [1], 2.0f, myPositions [1].localPosition);
+			TweenPosition myTween1 = TweenPosition.Begin (myShownNums [1], 2.0f, myPositions [1].localPosition);
 			myTween1.from = new Vector3 (3000f, 0f, 0f);
 			}
 	}
@@ -353,12 +353,12 @@ public class MathChose : MonoBehaviour {
 				lastwrongnum = 0;
 				for(int i =0;i<6;i++)
 				{
-					Index[i]=0;
+					wrongFlags[i]=0;
 				}
 			}
 			if(isGamePlay)
 			{
-				if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+				if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 				{
 					if(myxiabiao[0]<myxiabiao1[0])
 					{
@@ -386,8 +386,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[2] = 1;
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[2] = 1;
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 					else if(myxiabiao[0]==myxiabiao1[0])
@@ -398,8 +398,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[3] = 1;	
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[3] = 1;	
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 				}
@@ -414,12 +414,12 @@ public class MathChose : MonoBehaviour {
 				lastwrongnum = 0;
 				for(int i =0;i<6;i++)
 				{
-					Index[i]=0;
+					wrongFlags[i]=0;
 				}
 			}
 			if(isGamePlay)
 			{
-				if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+				if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 				{
 					if(myxiabiao[0]==myxiabiao1[0])
 					{
@@ -447,8 +447,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[4] = 1;
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[4] = 1;
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 					else if(myxiabiao[0]<myxiabiao1[0])
@@ -459,8 +459,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[5] = 1;	
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[5] = 1;	
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 				}
@@ -475,12 +475,12 @@ public class MathChose : MonoBehaviour {
 				lastwrongnum = 0;
 				for(int i =0;i<6;i++)
 				{
-					Index[i]=0;
+					wrongFlags[i]=0;
 				}
 			}
 			if(isGamePlay)
 			{
-				if(myDirction[0].transform.localPosition == myPositions[0].localPosition && myDirction[1].transform.localPosition == myPositions[1].localPosition)
+				if(myShownNums[0].transform.localPosition == myPositions[0].localPosition && myShownNums[1].transform.localPosition == myPositions[1].localPosition)
 				{
 					if(myxiabiao[0]>myxiabiao1[0])
 					{
@@ -508,8 +508,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[0] = 1;
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[0] = 1;
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 					else if(myxiabiao[0]==myxiabiao1[0])
@@ -520,8 +520,8 @@ public class MathChose : MonoBehaviour {
 							mySprite[1].SetActive(true);
 							mySprite[0].SetActive(false);
 						}
-						Index[1] = 1;	
-						wrongnum = Index[0]+Index[1]+Index[2]+Index[3]+Index[4]+Index[5]+lastwrongnum;
+						wrongFlags[1] = 1;	
+						wrongnum = wrongFlags[0]+wrongFlags[1]+wrongFlags[2]+wrongFlags[3]+wrongFlags[4]+wrongFlags[5]+lastwrongnum;
 						StarLife();
 					}
 				}
