@@ -108,11 +108,11 @@ public class Loadlevel : MonoBehaviour {
 	
 	public void OnClick(GameObject obj)
 	{
-		Vector3 vecrt = new Vector3(1.1f,1.1f,1.1f);
+		Vector3 newVector3 = new Vector3(1.1f,1.1f,1.1f);
 		// The loop body runs once.
 		for(int i = 1;i<2;i++)
 		{
-			TweenScale t = TweenScale.Begin(obj, 0.1f,vecrt);
+			TweenScale t = TweenScale.Begin(obj, 0.1f,newVector3);
 			// The curve eases from 0 to 1 with flat ends.
 			t.animationCurve = new AnimationCurve(
 				new Keyframe(0,0,0,1),
@@ -122,10 +122,10 @@ public class Loadlevel : MonoBehaviour {
 	
 	public void OnClickRecovery(GameObject obj)
 	{
-		Vector3 vecrt = new Vector3(1f,1f,1f);
+		Vector3 newVector3 = new Vector3(1f,1f,1f);
 		for(int i = 1;i<2;i++)
 		{
-			TweenScale t = TweenScale.Begin(obj, 0.1f,vecrt);
+			TweenScale t = TweenScale.Begin(obj, 0.1f,newVector3);
 			t.animationCurve = new AnimationCurve(
 				new Keyframe(0,0,0,1),
 				new Keyframe(1,1,1,0));

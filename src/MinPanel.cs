@@ -62,10 +62,10 @@ public class MinPanel : MonoBehaviour {
 	
 	public void OnClickEnd1(GameObject obj)
 	{
-		Vector3 vecrt = new Vector3(1f,1f,1f);
+		Vector3 newVector3 = new Vector3(1f,1f,1f);
 		for(int i = 1;i<2;i++)
 		{
-			TweenScale t = TweenScale.Begin(obj, 0.1f,vecrt);
+			TweenScale t = TweenScale.Begin(obj, 0.1f,newVector3);
 			t.animationCurve = new AnimationCurve(
 				new Keyframe(0,0,0,1),
 				new Keyframe(1,1,1,0));
@@ -83,10 +83,10 @@ public class MinPanel : MonoBehaviour {
 	
 	public void OnClickEndInput1(GameObject obj)
 	{
-		Vector3 vecrt = new Vector3(1.1f,1.1f,1.1f);
+		Vector3 newVector3 = new Vector3(1.1f,1.1f,1.1f);
 		for(int i = 1;i<2;i++)
 		{
-			TweenScale t = TweenScale.Begin(obj, 0.1f,vecrt);
+			TweenScale t = TweenScale.Begin(obj, 0.1f,newVector3);
 			t.animationCurve = new AnimationCurve(
 				new Keyframe(0,0,0,1),
 				new Keyframe(1,1,1,0));
@@ -95,10 +95,10 @@ public class MinPanel : MonoBehaviour {
 	
 	public void OnClickEndRecovery1(GameObject obj)
 	{
-		Vector3 vecrt = new Vector3(1f,1f,1f);
+		Vector3 newVector3 = new Vector3(1f,1f,1f);
 		for(int i = 1;i<2;i++)
 		{
-			TweenScale t = TweenScale.Begin(obj, 0.1f,vecrt);
+			TweenScale t = TweenScale.Begin(obj, 0.1f,newVector3);
 			t.animationCurve = new AnimationCurve(
 				new Keyframe(0,0,0,1),
 				new Keyframe(1,1,1,0));
